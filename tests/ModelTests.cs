@@ -68,5 +68,16 @@ namespace dsp_mod_dsptracker_upload.Tests {
             Assert.Empty(planet.Resources);
             Assert.False(planet.Update(p));
         }
+
+        [Fact]
+        public void IdleMinersAreThoseWithNoOreLeft() {
+            PlanetData p = Galaxy.Star().planets[0];
+            DspPlanet planet = new DspPlanet(p);
+            Assert.Equal(1, planet.IdleMiners);
+
+            p.factory.veinPool[0].amount = 0;
+            Assert.True(planet.Update(p));
+            Assert.Equal(2, planet.IdleMiners);
+        }
     }
 }
