@@ -41,6 +41,11 @@ namespace dsp_mod_dsptracker_upload.Tests {
             Assert.Equal((1102, 4000L, 300L, 1), (export.ItemID, export.Max, export.Amount, export.StationCount));
 
             Assert.Equal(0.5f, planet.LandPercent);
+
+            PlanetData calculated = Galaxy.Star().planets[0];
+            calculated.landPercentDirty = false;
+            calculated.landPercent = 0.25f;
+            Assert.Equal(0.25f, new DspPlanet(calculated).LandPercent);
         }
 
         [Fact]
